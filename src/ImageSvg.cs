@@ -1,6 +1,5 @@
 using SkiaSharp;
 using Svg.Skia;
-using ShimSkiaSharp;
 using System.Text;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
