@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading.Tasks;
@@ -240,6 +241,8 @@ namespace SvgConvert
                 gridView.Columns[0].Width = double.NaN;
                 // Selecting the first entry overwrites the editable text, so the searched path is
                 // written back after it.
+                KeyWord.Items.Remove(path);
+                KeyWord.Items.Insert(0, path);
                 KeyWord.SelectedIndex = 0;
                 KeyWord.Text = path;
             }
@@ -306,7 +309,7 @@ namespace SvgConvert
                         // pass.
                         if (Path.GetExtension(file).ToLower().StartsWith(".svg"))
                         {
-                            SvgFiledata data = new SvgFiledata() { File = file };
+                            SvgFiledata data = new SvgFiledata() { Code = Path.GetFileNameWithoutExtension(file), File = file };
                             SvgFileList.Add(data);
                         }
                         // count includes every reported file, so the label shows SVG hits over
@@ -339,6 +342,7 @@ namespace SvgConvert
         private void DeleteKeyword_Click(object sender, RoutedEventArgs e)
         {
             string keyword = (string)Libs.FindAncestor<ComboBoxItem>(sender as FrameworkElement).Content;
+            KeyWord.Items.Remove(keyword);
         }
 
         private void SvgPathPreviewKeyDown(object sender, KeyEventArgs e)
@@ -423,7 +427,10 @@ namespace SvgConvert
 
         private void SvgFilelist_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            Libs.FindAncestor<ListViewItem>(VisualTreeHelper.HitTest(this, e.GetPosition(null))?.VisualHit as FrameworkElement);
+            if (Libs.FindAncestor<ListViewItem>(VisualTreeHelper.HitTest(this, e.GetPosition(null))?.VisualHit as FrameworkElement)?.Content is SvgFiledata data)
+            {
+                Process.Start(new ProcessStartInfo(data.File) { UseShellExecute = true });
+            }
         }
 
         private async void SvgFilelist_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
