@@ -15,26 +15,24 @@ namespace SvgConvert.Tests
 
         private static string Svg(string fill = "#0000FF") => string.Format(Svg200x100, fill);
 
-        private static SKBitmap Decode(SKData data) => SKBitmap.Decode(data);
-
         [Fact]
         public void Encode_Sizes()
         {
             var own = new ImageSvg.ConvParam { imgType = ImageSvg.Format.PNG };
-            using (var bmp = Decode(ImageSvg.Encode(Svg(), own)))
+            using (var bmp = SKBitmap.Decode(ImageSvg.Encode(Svg(), own)))
             {
                 Assert.Equal((200, 100), (bmp.Width, bmp.Height));
                 Assert.Equal((200, 100), (own.width, own.height));
             }
 
             var fit = new ImageSvg.ConvParam { imgType = ImageSvg.Format.PNG, width = 300, height = 300 };
-            using (var bmp = Decode(ImageSvg.Encode(Svg(), fit)))
+            using (var bmp = SKBitmap.Decode(ImageSvg.Encode(Svg(), fit)))
             {
                 Assert.Equal((300, 150), (bmp.Width, bmp.Height));
             }
 
             var stretch = new ImageSvg.ConvParam { imgType = ImageSvg.Format.PNG, width = 300, height = 300, aspect = false };
-            using (var bmp = Decode(ImageSvg.Encode(Svg(), stretch)))
+            using (var bmp = SKBitmap.Decode(ImageSvg.Encode(Svg(), stretch)))
             {
                 Assert.Equal((300, 300), (bmp.Width, bmp.Height));
             }
@@ -63,7 +61,7 @@ namespace SvgConvert.Tests
             Assert.Equal("rgba(255,0,0,0.502)", SvgColorNormalizer.NormalizeColors("#FF000080"));
             Assert.Equal("#00FF00", SvgColorNormalizer.NormalizeColors("#00FF00FF"));
 
-            using var bmp = Decode(ImageSvg.Encode(Svg("#FF000080"), new ImageSvg.ConvParam()));
+            using var bmp = SKBitmap.Decode(ImageSvg.Encode(Svg("#FF000080"), new ImageSvg.ConvParam()));
             SKColor pixel = bmp.GetPixel(100, 50);
             Assert.Equal(0x80, pixel.Alpha);
             Assert.True(pixel.Red > 0xF0 && pixel.Green == 0 && pixel.Blue == 0, pixel.ToString());
@@ -95,7 +93,7 @@ namespace SvgConvert.Tests
             {
                 string wide = "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"256\" height=\"16\"/>";
                 using (var data = ImageSvg.Encode(wide, new ImageSvg.ConvParam { imgType = ImageSvg.Format.ICO }))
-                using (var bmp = Decode(data))
+                using (var bmp = SKBitmap.Decode(data))
                 {
                     ImageSvg.SaveAsIco(bmp, path);
                 }
