@@ -154,6 +154,8 @@ namespace SvgConvert
                 return;
             }
             SystemMenu.PlacementTarget = this;
+            SystemMenu.Placement = PlacementMode.Custom;
+            SystemMenu.CustomPopupPlacementCallback = placePopup;
             SystemMenu.IsOpen = true;
         }
 
