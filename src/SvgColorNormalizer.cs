@@ -24,8 +24,8 @@ public static class SvgColorNormalizer
             double alpha = a / 255.0;
 
             // Opaque colours shrink to six digits; others become rgba with alpha to three
-            // decimals, e.g. #FF000080 gives rgba(255,0,0,0.502).
-            return $"rgba({r},{g},{b},{alpha:0.###})";
+            // decimals and a point in any culture, e.g. #FF000080 gives rgba(255,0,0,0.502).
+            return FormattableString.Invariant($"rgba({r},{g},{b},{alpha:0.###})");
         });
     }
 }

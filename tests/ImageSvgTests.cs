@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Text;
 using SkiaSharp;
@@ -60,6 +61,16 @@ namespace SvgConvert.Tests
         {
             Assert.Equal("rgba(255,0,0,0.502)", SvgColorNormalizer.NormalizeColors("#FF000080"));
             Assert.Equal("#00FF00", SvgColorNormalizer.NormalizeColors("#00FF00FF"));
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("rgba(255,0,0,0.502)", SvgColorNormalizer.NormalizeColors("#FF000080"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             using var bmp = SKBitmap.Decode(ImageSvg.Encode(Svg("#FF000080"), new ImageSvg.ConvParam()));
             SKColor pixel = bmp.GetPixel(100, 50);
