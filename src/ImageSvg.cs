@@ -84,7 +84,7 @@ public static class ImageSvg
             }
 
             using var ms = new MemoryStream(Encoding.UTF8.GetBytes(svgText));
-            var svg = new SKSvg();
+            using var svg = new SKSvg();
             svg.Load(ms);
 
             // If either side is missing or non-positive, both take the drawing's own size,
@@ -164,12 +164,12 @@ public static class ImageSvg
                 case Format.GIF:
                     using (var bmp = SKBitmap.Decode(data))
                     {
-                        // The decoded pixels and their row stride are passed to WPF as Bgra32 at
-                        // 96 dpi.
+                        // The decoded pixels, which SkiaSharp premultiplies, and their row stride
+                        // are passed to WPF as Pbgra32 at 96 dpi.
                         var span = bmp.GetPixelSpan();
                         var wpf = BitmapSource.Create(
                             bmp.Width, bmp.Height, 96, 96,
-                            PixelFormats.Bgra32, null,
+                            PixelFormats.Pbgra32, null,
                             span.ToArray(), bmp.RowBytes);
 
                         if (param.imgType == Format.GIF)
@@ -235,7 +235,7 @@ public static class ImageSvg
 
             return BitmapSource.Create(
                 bmp.Width, bmp.Height, 96, 96,
-                PixelFormats.Bgra32, null,
+                PixelFormats.Pbgra32, null,
                 span.ToArray(), bmp.RowBytes);
         }
         catch
@@ -252,7 +252,7 @@ public static class ImageSvg
             var span = bmp.GetPixelSpan();
             return BitmapSource.Create(
                 bmp.Width, bmp.Height, 96, 96,
-                PixelFormats.Bgra32, null,
+                PixelFormats.Pbgra32, null,
                 span.ToArray(), bmp.RowBytes);
         }
         catch
