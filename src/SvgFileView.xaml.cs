@@ -296,16 +296,17 @@ namespace SvgConvert
                     });
                 };
                 stopBtn.Click += handler;
-                // The user is asked whether to stop each time the SVG hits reach the limit. No
-                // raises the limit by 1000, so the question comes again at 2000, 3000 and so on.
+                // The user is asked whether to stop each time the SVG hits reach the limit. The
+                // limit is raised by 1000 before asking, and the search is paused while asking,
+                // so the question comes once at 1000, then 2000, 3000 and so on.
                 int maxCount = 1000;
                 int count = 0;
-                // The Progress is created inside Task.Run, so it has no UI context and reports on
-                // pool threads. Every callback therefore goes through Dispatcher.InvokeAsync
-                // before it touches the list or the counter.
-                await Task.Run(() => sch.SearchAsync(new DirectoryInfo(path), name, new Progress<string>(file =>
+                // The Progress is created on the UI thread, outside Task.Run, so its callbacks are
+                // queued to the dispatcher ahead of this method's continuation: every reported
+                // file is listed before the result is computed. Dispatcher.Invoke runs inline.
+                var progress = new Progress<string>(file =>
                 {
-                    Dispatcher.InvokeAsync(() =>
+                    Dispatcher.Invoke(() =>
                     {
                         // The test ignores case and matches a prefix, so ".SVG" and ".svgz" both
                         // pass.
@@ -320,15 +321,18 @@ namespace SvgConvert
                         OnProgress($"{SvgFileList.Count:#,0}/{count:#,0}");
                         if (maxCount <= SvgFileList.Count)
                         {
+                            maxCount += 1000;
+                            sch.Paused(true);
                             if (MessageBoxResult.Yes == MsgBox.Show(this, Properties.Resources.M_MaxSearch, Properties.Resources.AppName, MessageBoxButton.YesNo, MessageBoxImage.Question, default(Rect)))
                             {
                                 sch.Cts.Cancel();
                                 return;
                             }
-                            maxCount += 1000;
+                            sch.Paused(false);
                         }
                     });
-                })));
+                });
+                await Task.Run(() => sch.SearchAsync(new DirectoryInfo(path), name, progress));
                 stopBtn.Click -= handler;
                 // This is true only when at least one SVG was listed, and only then does the
                 // caller resize the column and update the keyword box.
