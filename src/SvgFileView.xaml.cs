@@ -217,7 +217,7 @@ namespace SvgConvert
 
         private void OnProgress(string msg)
         {
-            couter.Content = msg;
+            counter.Content = msg;
         }
 
         private async void SearchPath(string path)
@@ -226,7 +226,7 @@ namespace SvgConvert
             {
                 return;
             }
-            couter.Content = "";
+            counter.Content = "";
             // The stop button replaces the search button while a search runs. Enter in the keyword
             // box only searches while the search button is visible, so searches cannot overlap.
             stopBtn.Visibility = Visibility.Visible;
