@@ -21,8 +21,8 @@ namespace SvgConvert
         private const uint WM_SYSCOMMAND = 0x0112;
         private const int SC_MOVE = 0xF010;
 
-        private GridViewColumnHeader _stock_curSortCol;
-        private SortAdorner _stock_curAdorner;
+        private GridViewColumnHeader _curSortCol;
+        private SortAdorner _curAdorner;
         private ListViewItem _currentItem;
 
         private nint Handle
@@ -383,7 +383,7 @@ namespace SvgConvert
             }
         }
 
-        private void StockCodeColumnHeader_Click(object sender, RoutedEventArgs e)
+        private void ColumnHeader_Click(object sender, RoutedEventArgs e)
         {
             GridViewColumnHeader header = sender as GridViewColumnHeader;
             if (header == null)
@@ -393,23 +393,23 @@ namespace SvgConvert
             string sortBy = header.Tag as string;
             try
             {
-                if (_stock_curSortCol != null)
+                if (_curSortCol != null)
                 {
                     // The old arrow and sort key are removed first, so only one column is ever
                     // sorted and marked.
-                    AdornerLayer.GetAdornerLayer(_stock_curSortCol).Remove(_stock_curAdorner);
+                    AdornerLayer.GetAdornerLayer(_curSortCol).Remove(_curAdorner);
                     SvgFilelist.Items.SortDescriptions.Clear();
                 }
                 ListSortDirection direction = ListSortDirection.Ascending;
                 // Clicking the column already sorted ascending switches it to descending. Any
                 // other click sorts ascending.
-                if (_stock_curSortCol == header && _stock_curAdorner.Direction == direction)
+                if (_curSortCol == header && _curAdorner.Direction == direction)
                 {
                     direction = ListSortDirection.Descending;
                 }
-                _stock_curSortCol = header;
-                _stock_curAdorner = new SortAdorner(_stock_curSortCol, direction);
-                AdornerLayer.GetAdornerLayer(_stock_curSortCol).Add(_stock_curAdorner);
+                _curSortCol = header;
+                _curAdorner = new SortAdorner(_curSortCol, direction);
+                AdornerLayer.GetAdornerLayer(_curSortCol).Add(_curAdorner);
                 // The header Tag, "Code" or "File", is the property name used as the sort path.
                 SvgFilelist.Items.SortDescriptions.Add(new SortDescription(sortBy, direction));
                 SvgFilelist.Items.Refresh();
