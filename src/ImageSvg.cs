@@ -154,9 +154,9 @@ public static class ImageSvg
 
                 case Format.ICO:
                     // The PNG bytes are decoded and then encoded again as the single icon image.
-                    using (SKBitmap? tmp = SKBitmap.Decode(data))
+                    using (SKBitmap? bmp = SKBitmap.Decode(data))
                     {
-                        SaveAsIco(tmp, imgPath);
+                        SaveAsIco(bmp, imgPath);
                     }
                     break;
 
